@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Net;
+using System.Text;
+using Microsoft.JScript;
+using Microsoft.JScript.Vsa;
+
+namespace WinKeyWord.DataLib
+{
+    public class Request
+    {
+
+        public delegate void RequestJsonComplete(IList<ResultKeyValue> result, Exception error);
+        public delegate void RequestHtmlDocumentComplete(HtmlDocument document);
+        public delegate void RequestError(Exception error);
+        private RequestJsonComplete jsonCompleteHandler;
+        private RequestHtmlDocumentComplete documentCompleteHandler;
+        private RequestError errorHandler;
+        private WebClient web;
+
+        public event RequestJsonComplete RequestJsonCompleteEvents
+        {
+            add { this.jsonCompleteHandler += value; }
+            remove { this.jsonCompleteHandler -= value; }
+        }
+
+        public event RequestHtmlDocumentComplete RequestHtmlDocumentCompleteEvents
+        {
+            add { this.documentCompleteHandler += value; }
+            remove { this.documentCompleteHandler -= value; }
+        }
+
+        public event RequestError RequestErrorEvents
+        {
+            add { this.errorHandler += value; }
+            remove { this.errorHandler -= value; }
+        }
+
+        public Request()
+        {
+            this.web = new WebClient();
+            this.web.DownloadStringCompleted += web_DownloadStringCompleted;
+        }
+
+        public void RequestJson(string url)
+        {
+            try
+            {
+                this.web.Encoding = Encoding.UTF8;
+                this.web.DownloadStringAsync(new Uri(url));
+            }
+            catch (Exception ex)
+            {
+                if (this.errorHandler != null) this.errorHandler(ex);
+            }
+        }
+
+        void web_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
+        {
+            try
+            {
+                Object result = null;
+                if (this.jsonCompleteHandler != null)
+                {
+                    result = Eval.JScriptEvaluate("eval(" + e.Result + ")['result']", VsaEngine.CreateEngine());
+                    var array = result as ArrayObject;
+                    var length = System.Convert.ToInt32(array.length);
+                    List<ResultKeyValue> list = new List<ResultKeyValue>();
+                    var i = 0;
+                    while (i < length)
+                    {
+                        object array2 = null;
+
+                        array2 = Eval.JScriptEvaluate("eval(" + e.Result + "['magic'])[" + i + "].data", VsaEngine.CreateEngine());
+
+                        list.Add(new ResultKeyValue(
+                            array[i].ToString().Split(',')[0],
+                            array[i].ToString().Split(',')[1],
+                            array2.ToString()));
+                        ++i;
+                    }
+                    this.jsonCompleteHandler(list, e.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.errorHandler != null) this.errorHandler(ex);
+            }
+        }
+
+        public List<ResultKeyValue> RequestJsonSync(string url)
+        {
+            try
+            {
+                this.web = new WebClient();
+                this.web.Encoding = Encoding.UTF8;
+                string result = this.web.DownloadString(url);
+
+                Object o = Eval.JScriptEvaluate("eval(" + result + ")['result']", VsaEngine.CreateEngine());
+                var array = o as ArrayObject;
+                var length = System.Convert.ToInt32(array.length);
+                List<ResultKeyValue> list = new List<ResultKeyValue>();
+                var i = 0;
+                while (i < length)
+                {
+                    object array2 = null;
+                    
+                    try
+                    {
+                        array2 = Eval.JScriptEvaluate("eval(" + result + "['magic'])[" + i + "]", VsaEngine.CreateEngine());
+
+                        if (array2 != null)
+                            array2 = Eval.JScriptEvaluate("eval(" + result + "['magic'])[" + i + "].data;", VsaEngine.CreateEngine());
+                    }
+                    catch (Exception)
+                    { 
+                    
+                    }
+                   
+
+                    list.Add(new ResultKeyValue(
+                        array[i].ToString().Split(',')[0].Replace("<b>", " ").Replace("</b>", ""),
+                        array[i].ToString().Split(',')[1],
+                        array2 + ""));
+                    ++i;
+                }
+                this.web.Dispose();
+                return list;
+            }
+            catch (Exception ex)
+            {
+                if (this.errorHandler != null) this.errorHandler(ex);
+                return null;
+            }
+        }
+
+        public void RequestDocument(string url)
+        {
+            try
+            {
+                WebBrowser browser = new WebBrowser();
+                browser.DocumentCompleted += browser_DocumentCompleted;
+                browser.Navigate(url);
+            }
+            catch (Exception ex)
+            {
+                if (this.errorHandler != null) this.errorHandler(ex);
+            }
+        }
+
+        void browser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            try
+            {
+                WebBrowser sd = sender as WebBrowser;
+                if (this.documentCompleteHandler != null && sd.Document != null)
+                {
+                    HtmlDocument element = sd.Document;
+                    sd.Dispose();
+                    this.documentCompleteHandler(element);
+                }
+            }
+            catch (Exception ex)
+            {
+                if (this.errorHandler != null) this.errorHandler(ex);
+            }
+        }
+    }
+}
