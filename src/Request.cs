@@ -93,9 +93,9 @@ namespace WinKeyWord.DataLib
         {
             try
             {
-                this.web = new WebClient();
-                this.web.Encoding = Encoding.UTF8;
-                string result = this.web.DownloadString(url);
+                WebClient web = new WebClient();
+                web.Encoding = Encoding.UTF8;
+                string result = web.DownloadString(url);
 
                 Object o = Eval.JScriptEvaluate("eval(" + result + ")['result']", VsaEngine.CreateEngine());
                 var array = o as ArrayObject;
@@ -125,7 +125,7 @@ namespace WinKeyWord.DataLib
                         array2 + ""));
                     ++i;
                 }
-                this.web.Dispose();
+                web.Dispose();
                 return list;
             }
             catch (Exception ex)

@@ -28,7 +28,7 @@ public class RequestTests
     }
 
     [Fact]
-    public void RequestJsonRaisesItsEvent()
+    public void RequestJsonRaisesItsEventAfterRequestJsonSync()
     {
         string url = Url("{\"result\":[[\"<b>a</b>\",\"1\"]],\"magic\":[{\"data\":\"p\"}]}");
         var request = new Request();
@@ -37,6 +37,7 @@ public class RequestTests
         request.RequestJsonCompleteEvents += (list, error) => { result = list; done.Set(); };
         request.RequestErrorEvents += error => done.Set();
 
+        request.RequestJsonSync(url);
         request.RequestJson(url);
 
         Assert.True(done.WaitOne(10000));
