@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Net;
 using System.Text;
+using System.Web;
 using Microsoft.JScript;
 using Microsoft.JScript.Vsa;
 
@@ -63,7 +64,8 @@ namespace WinKeyWord.DataLib
                 Object result = null;
                 if (this.jsonCompleteHandler != null)
                 {
-                    result = Eval.JScriptEvaluate("eval(" + e.Result + ")['result']", VsaEngine.CreateEngine());
+                    string json = HttpUtility.JavaScriptStringEncode(e.Result, true);
+                    result = Eval.JScriptEvaluate("JSON.parse(" + json + ")['result']", VsaEngine.CreateEngine());
                     var array = result as ArrayObject;
                     var length = System.Convert.ToInt32(array.length);
                     List<ResultKeyValue> list = new List<ResultKeyValue>();
@@ -72,12 +74,19 @@ namespace WinKeyWord.DataLib
                     {
                         object array2 = null;
 
-                        array2 = Eval.JScriptEvaluate("eval(" + e.Result + "['magic'])[" + i + "].data", VsaEngine.CreateEngine());
+                        try
+                        {
+                            array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
+                        }
+                        catch (Exception)
+                        {
+
+                        }
 
                         list.Add(new ResultKeyValue(
-                            array[i].ToString().Split(',')[0],
-                            array[i].ToString().Split(',')[1],
-                            array2.ToString()));
+                            ((ArrayObject)array[i])[0].ToString(),
+                            ((ArrayObject)array[i])[1].ToString(),
+                            array2 + ""));
                         ++i;
                     }
                     this.jsonCompleteHandler(list, e.Error);
@@ -95,9 +104,9 @@ namespace WinKeyWord.DataLib
             {
                 WebClient web = new WebClient();
                 web.Encoding = Encoding.UTF8;
-                string result = web.DownloadString(url);
+                string result = HttpUtility.JavaScriptStringEncode(web.DownloadString(url), true);
 
-                Object o = Eval.JScriptEvaluate("eval(" + result + ")['result']", VsaEngine.CreateEngine());
+                Object o = Eval.JScriptEvaluate("JSON.parse(" + result + ")['result']", VsaEngine.CreateEngine());
                 var array = o as ArrayObject;
                 var length = System.Convert.ToInt32(array.length);
                 List<ResultKeyValue> list = new List<ResultKeyValue>();
@@ -108,10 +117,10 @@ namespace WinKeyWord.DataLib
                     
                     try
                     {
-                        array2 = Eval.JScriptEvaluate("eval(" + result + "['magic'])[" + i + "]", VsaEngine.CreateEngine());
+                        array2 = Eval.JScriptEvaluate("JSON.parse(" + result + ")['magic'][" + i + "]", VsaEngine.CreateEngine());
 
                         if (array2 != null)
-                            array2 = Eval.JScriptEvaluate("eval(" + result + "['magic'])[" + i + "].data;", VsaEngine.CreateEngine());
+                            array2 = Eval.JScriptEvaluate("JSON.parse(" + result + ")['magic'][" + i + "].data;", VsaEngine.CreateEngine());
                     }
                     catch (Exception)
                     { 
@@ -120,8 +129,8 @@ namespace WinKeyWord.DataLib
                    
 
                     list.Add(new ResultKeyValue(
-                        array[i].ToString().Split(',')[0].Replace("<b>", " ").Replace("</b>", ""),
-                        array[i].ToString().Split(',')[1],
+                        ((ArrayObject)array[i])[0].ToString().Replace("<b>", " ").Replace("</b>", ""),
+                        ((ArrayObject)array[i])[1].ToString(),
                         array2 + ""));
                     ++i;
                 }
@@ -157,9 +166,9 @@ namespace WinKeyWord.DataLib
                 if (this.documentCompleteHandler != null && sd.Document != null)
                 {
                     HtmlDocument element = sd.Document;
-                    sd.Dispose();
                     this.documentCompleteHandler(element);
                 }
+                sd.Dispose();
             }
             catch (Exception ex)
             {

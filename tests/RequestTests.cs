@@ -8,6 +8,7 @@ using Xunit;
 
 public class RequestTests
 {
+    const string Script = "{\"result\":[[\"a\",String(1)]],\"magic\":[{\"data\":\"p\"}]}";
     const string Json = "{\"result\":[[\"<b>key</b> one\",\"12\"],[\"key two\",\"3\"]],\"magic\":[{\"index\":\"1\",\"data\":[[\"x\",\"y\"]]}]}";
 
     static string Url(string text)
@@ -30,7 +31,7 @@ public class RequestTests
     [Fact]
     public void RequestJsonRaisesItsEventAfterRequestJsonSync()
     {
-        string url = Url("{\"result\":[[\"<b>a</b>\",\"1\"]],\"magic\":[{\"data\":\"p\"}]}");
+        string url = Url("{\"result\":[[\"<b>a</b>\",\"1\"],[\"b\",\"2\"]],\"magic\":[{\"data\":\"p\"}]}");
         var request = new Request();
         var done = new ManualResetEvent(false);
         IList<ResultKeyValue> result = null;
@@ -42,6 +43,7 @@ public class RequestTests
 
         Assert.True(done.WaitOne(10000));
         Assert.Equal(new[] { "<b>a</b>", "1", "p" }, new[] { result[0].Key, result[0].Value, result[0].Property });
+        Assert.Equal(new[] { "b", "2", "" }, new[] { result[1].Key, result[1].Value, result[1].Property });
     }
 
     [Fact]
@@ -53,19 +55,23 @@ public class RequestTests
 
         Assert.Null(request.RequestJsonSync(Url("{\"result\":[")));
         Assert.NotNull(raised);
+        Assert.Null(request.RequestJsonSync(Url(Script)));
     }
 
     [Fact]
-    public void RequestJsonOnMissingFileRaisesError()
+    public void RequestJsonOnMissingFileOrScriptRaisesError()
     {
-        var request = new Request();
-        var done = new ManualResetEvent(false);
-        request.RequestJsonCompleteEvents += (list, error) => { };
-        request.RequestErrorEvents += error => done.Set();
+        foreach (string url in new[] { new Uri(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json")).AbsoluteUri, Url(Script) })
+        {
+            var request = new Request();
+            var done = new ManualResetEvent(false);
+            request.RequestJsonCompleteEvents += (list, error) => { };
+            request.RequestErrorEvents += error => done.Set();
 
-        request.RequestJson(new Uri(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json")).AbsoluteUri);
+            request.RequestJson(url);
 
-        Assert.True(done.WaitOne(10000));
+            Assert.True(done.WaitOne(10000));
+        }
     }
 
     [Fact]
