@@ -104,9 +104,9 @@ namespace WinKeyWord.DataLib
             {
                 WebClient web = new WebClient();
                 web.Encoding = Encoding.UTF8;
-                string result = HttpUtility.JavaScriptStringEncode(web.DownloadString(url), true);
+                string json = HttpUtility.JavaScriptStringEncode(web.DownloadString(url), true);
 
-                Object o = Eval.JScriptEvaluate("JSON.parse(" + result + ")['result']", VsaEngine.CreateEngine());
+                Object o = Eval.JScriptEvaluate("JSON.parse(" + json + ")['result']", VsaEngine.CreateEngine());
                 var array = o as ArrayObject;
                 var length = System.Convert.ToInt32(array.length);
                 List<ResultKeyValue> list = new List<ResultKeyValue>();
@@ -117,10 +117,10 @@ namespace WinKeyWord.DataLib
                     
                     try
                     {
-                        array2 = Eval.JScriptEvaluate("JSON.parse(" + result + ")['magic'][" + i + "]", VsaEngine.CreateEngine());
+                        array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "]", VsaEngine.CreateEngine());
 
                         if (array2 != null)
-                            array2 = Eval.JScriptEvaluate("JSON.parse(" + result + ")['magic'][" + i + "].data;", VsaEngine.CreateEngine());
+                            array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
                     }
                     catch (Exception)
                     { 
