@@ -72,11 +72,11 @@ namespace WinKeyWord.DataLib
                     var i = 0;
                     while (i < length)
                     {
-                        object array2 = null;
+                        object magicData = null;
 
                         try
                         {
-                            array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
+                            magicData = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
                         }
                         catch (Exception)
                         {
@@ -86,7 +86,7 @@ namespace WinKeyWord.DataLib
                         list.Add(new ResultKeyValue(
                             ((ArrayObject)array[i])[0].ToString(),
                             ((ArrayObject)array[i])[1].ToString(),
-                            array2 + ""));
+                            magicData + ""));
                         ++i;
                     }
                     this.jsonCompleteHandler(list, e.Error);
@@ -113,14 +113,14 @@ namespace WinKeyWord.DataLib
                 var i = 0;
                 while (i < length)
                 {
-                    object array2 = null;
+                    object magicData = null;
                     
                     try
                     {
-                        array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "]", VsaEngine.CreateEngine());
+                        magicData = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "]", VsaEngine.CreateEngine());
 
-                        if (array2 != null)
-                            array2 = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
+                        if (magicData != null)
+                            magicData = Eval.JScriptEvaluate("JSON.parse(" + json + ")['magic'][" + i + "].data", VsaEngine.CreateEngine());
                     }
                     catch (Exception)
                     { 
@@ -131,7 +131,7 @@ namespace WinKeyWord.DataLib
                     list.Add(new ResultKeyValue(
                         ((ArrayObject)array[i])[0].ToString().Replace("<b>", " ").Replace("</b>", ""),
                         ((ArrayObject)array[i])[1].ToString(),
-                        array2 + ""));
+                        magicData + ""));
                     ++i;
                 }
                 web.Dispose();
