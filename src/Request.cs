@@ -165,8 +165,7 @@ namespace WinKeyWord.DataLib
                 WebBrowser sd = sender as WebBrowser;
                 if (this.documentCompleteHandler != null && sd.Document != null)
                 {
-                    HtmlDocument element = sd.Document;
-                    this.documentCompleteHandler(element);
+                    this.documentCompleteHandler(sd.Document);
                 }
                 sd.Dispose();
             }
